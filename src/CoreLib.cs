@@ -1035,6 +1035,7 @@ namespace VSAOrgCFieldToMach
                     };
                 proc.Start();
                 CoreVars.cmdReadOutput = proc.StandardOutput.ReadToEnd();
+                proc.WaitForExit();
                 CoreVars.cmdReadOutput = CoreVars.cmdReadOutput.TrimEnd();
                 CoreVars.cmdReadExit = proc.ExitCode.ToString();
                 }
