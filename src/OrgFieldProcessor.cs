@@ -22,11 +22,13 @@ namespace VSAOrgCFieldToMach
     {
         /// <summary>
         /// Must run before the machine workers, because they only read the APIVars values and flags
-        /// set here. The flags are only ever set to true in this method and are never cleared, so a
-        /// flag set by an earlier call stays set for later calls.
+        /// set here. Each call clears the SET flags first, so only the org being read decides them.
         /// </summary>
         public static void GetOrgCustomFieldValues(string orgId)
         {
+            APIVars.org_groupsServersPatchScheduleSET = APIVars.org_groupsWSPatchScheduleSET = APIVars.org_antivirusSET = APIVars.org_monitoringSET = false;
+            APIVars.org_3rdPartyInstallServerSET = APIVars.org_3rdPartyUpdateServerSET = APIVars.org_3rdPartyInstallWSSET = APIVars.org_3rdPartyUpdateWSSET = false;
+
             //load up to check for custom fields that are missing from the array ...
 
             var patchPresent = false;
@@ -274,8 +276,8 @@ namespace VSAOrgCFieldToMach
                 }
                 else
                 {
-                    // A reply whose status lacks "OK" leaves every APIVars value and flag as it
-                    // was before the call.
+                    // A reply whose status lacks "OK" leaves every APIVars value as it was before
+                    // the call, with the SET flags cleared.
                     CoreLib.LogCOM("orgId API request status not OK", "ERROR");
                 }
             }

@@ -124,6 +124,13 @@ namespace VSAOrgCFieldToMach.Tests
         }
 
         [Fact]
+        public void AnOrgHandledAfterAnother_GetsNoneOfItsValues()
+        {
+            Assert.Equal(new[] { "xPVAL Patch Schedule" }, run.Agent("beta-pc").CustomFields.Select(f => f.FieldName));
+            Assert.Equal("Thur 01:00", Value("beta-pc", "xPVAL Patch Schedule"));
+        }
+
+        [Fact]
         public void ThirdPartyServers_AreCopiedFromTheOrg()
         {
             Assert.Equal(new[] { "srv-a", "srv-b", "ws-a", "ws-b" },
