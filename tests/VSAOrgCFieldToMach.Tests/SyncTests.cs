@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using VsaServer;
@@ -41,19 +42,16 @@ namespace VSAOrgCFieldToMach.Tests
             Output = ProgramRun.Sync(Data, Data.Password, "-monfilter", "unmonitored");
         }
 
-        static Org Org(string id, string name, params string[] fields)
-        {
-            var org = new Org { OrgId = id, OrgName = name };
-            for (var i = 0; i < fields.Length; i += 2)
-                org.CustomFields.Add(new Field { FieldName = fields[i], FieldValue = fields[i + 1] });
-            return org;
-        }
+        static Org Org(string id, string name, params string[] fields) =>
+            new Org { OrgId = id, OrgName = name, CustomFields = Fields(fields) };
+
+        static List<Field> Fields(string[] pairs) =>
+            Enumerable.Range(0, pairs.Length / 2).Select(i => new Field { FieldName = pairs[2 * i], FieldValue = pairs[2 * i + 1] }).ToList();
 
         Agent Add(string name, string os, string orgId, string group, params string[] fields)
         {
             var agent = new Agent { AgentId = (Data.Agents.Count + 1).ToString(), AgentName = name, OSType = os, OSInfo = os,
-                OrgId = orgId, MachineGroup = group, FirstCheckIn = "2024-01-01T00:00:00" };
-            agent.CustomFields = Org(null, null, fields).CustomFields;
+                OrgId = orgId, MachineGroup = group, FirstCheckIn = "2024-01-01T00:00:00", CustomFields = Fields(fields) };
             Data.Agents.Add(agent);
             return agent;
         }
