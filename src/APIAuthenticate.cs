@@ -138,7 +138,7 @@ namespace VSAOrgCFieldToMach
                 //get the response back from the trip
                 rawResultReadOut = response.StatusCode.ToString();
                 CoreLib.LogCOM("StatusCode : " + (int)response.StatusCode + " " + rawResultReadOut, "RESULT");
-                if(rawResultReadOut.Contains("BadRequest"))
+                if(!response.IsSuccessStatusCode)
                 {
                     CoreLib.LogCOM("bad authent request to " + vsaUrl + " halting process", "ERROR");
                     CoreLib.ExitAPP();

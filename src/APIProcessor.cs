@@ -61,7 +61,7 @@ namespace VSAOrgCFieldToMach
                     APIMapping.GetAgentsRootObject rootObject = Newtonsoft.Json.JsonConvert.DeserializeObject<APIMapping.GetAgentsRootObject>(responseContent);
 
                     //decision gate if there is a result 
-                    if (rootObject.TotalRecords != "0")
+                    if (rootObject?.Result != null && rootObject.TotalRecords != "0")
                     {
                         //pass the results onto the entries!!!!
                         foreach (var rootObjectLoopEnter in rootObject.Result)
@@ -140,9 +140,9 @@ namespace VSAOrgCFieldToMach
                 //take the response - deserialize it and prepare to capture the result
                 APIMapping.GetAgentsRootObject rootObject = Newtonsoft.Json.JsonConvert.DeserializeObject<APIMapping.GetAgentsRootObject>(responseContent);
 
-                CoreLib.LogCOM("number of results detected in string: " + rootObject.TotalRecords, "RESULT");
+                CoreLib.LogCOM("number of results detected in string: " + rootObject?.TotalRecords, "RESULT");
 
-                if (int.TryParse(rootObject.TotalRecords, out APIVars.agentCountInt) == true)
+                if (int.TryParse(rootObject?.TotalRecords, out APIVars.agentCountInt) == true)
                 {
                     CoreLib.LogCOM("parsing of result count to integer successful", "INFO");
                     CoreLib.LogCOM("number of results detected in integer: " + APIVars.agentCountInt.ToString(), "RESULT");

@@ -20,7 +20,7 @@ namespace VSAOrgCFieldToMach
                         CoreLib.LogCOM("manual AV exclusion set: " + avMachField, "INFO");
                         MachFieldProcessor.UpdateCustomFieldValue(APIVars.AgentGuid, APIVars.cf_antivirusNAME, "Excluded");
                     }
-                    else
+                    else if (avMachField != "error")
                     {
                         //nothing to be seen here. flush the exclusions for safety
                         CoreLib.LogCOM("no manual AV exclusion detected. setting...", "INFO");

@@ -326,7 +326,7 @@ namespace VSAOrgCFieldToMach
                 CoreVars.osBuild = "1809";
                 CoreVars.osWin10Name = "October 2018 Update";
                 }
-            else if (CoreVars.osBuild.Contains("18282"))
+            else if (CoreVars.osBuild.Contains("18362"))
                 {
                 CoreVars.osBuild = "1903";
                 CoreVars.osWin10Name = "19H1";
@@ -565,9 +565,20 @@ namespace VSAOrgCFieldToMach
                 string collatedKey = regBaseKey + "\\" + keyName;
                 LogCOM("collatedKey: " + collatedKey, "PROG");
 
-                // discover the keys under given reg path
-                Microsoft.Win32.RegistryKey key = regBaseKey.OpenSubKey(keyName, true);
+                // discover the keys under given reg path, read only; a protected or vanished key is passed over
+                Microsoft.Win32.RegistryKey key = null;
+                try
+                    {
+                    key = regBaseKey.OpenSubKey(keyName);
+                    }
+                catch (System.Security.SecurityException)
+                    {
+                    }
                 LogCOM("key: " + key, "PROG");
+                if (key == null)
+                    {
+                    continue;
+                    }
 
                 foreach (string subKeyName in key.GetSubKeyNames())
                     {
@@ -631,8 +642,11 @@ namespace VSAOrgCFieldToMach
                             UninstallGUID(CoreVars.regGUID);
                             }
                         }
+                    subKey.Close();
                     }
                 }
+            key.Close();
+            myKeyBase.Close();
             }
 
         public static void UninstallGUID(string appGUID)
@@ -695,13 +709,16 @@ namespace VSAOrgCFieldToMach
                                 // ready to actually do stuff! this is dangerously cool!
                                 key.DeleteSubKeyTree(CoreVars.regSubKey);
                                 }
-                            catch
+                            catch (Exception ex)
                                 {
-                                // do nothing
+                                LogCOM("error while deleting: " + ex, "ERROR");
                                 }
                             }
+                        subKey.Close();
                         }
                     }
+                key.Close();
+                myKeyBase.Close();
                 }
             catch (System.Security.SecurityException)
                 {
@@ -893,8 +910,10 @@ namespace VSAOrgCFieldToMach
 
                 proc.Start();
                 CoreVars.cmdReadOutput = proc.StandardOutput.ReadToEnd();
+                proc.WaitForExit();
                 CoreVars.cmdReadOutput = CoreVars.cmdReadOutput.TrimEnd();
                 CoreVars.cmdReadExit = proc.ExitCode.ToString();
+                proc.Dispose();
                 }
             catch (Exception ex)
                 {
@@ -935,6 +954,7 @@ namespace VSAOrgCFieldToMach
                     proc.WaitForExit(); // Waits here for the process to exit.
                     CoreVars.cmdReadOutput = CoreVars.cmdReadOutput.TrimEnd();
                     CoreVars.cmdReadExit = proc.ExitCode.ToString();
+                    proc.Dispose();
                     }
                 catch (Exception ex)
                     {
@@ -972,8 +992,10 @@ namespace VSAOrgCFieldToMach
                     };
                 proc.Start();
                 CoreVars.cmdReadOutput = proc.StandardOutput.ReadToEnd();
+                proc.WaitForExit();
                 CoreVars.cmdReadOutput = CoreVars.cmdReadOutput.TrimEnd();
                 CoreVars.cmdReadExit = proc.ExitCode.ToString();
+                proc.Dispose();
                 }
             catch (Exception ex)
                 {
@@ -1038,6 +1060,7 @@ namespace VSAOrgCFieldToMach
                 proc.WaitForExit();
                 CoreVars.cmdReadOutput = CoreVars.cmdReadOutput.TrimEnd();
                 CoreVars.cmdReadExit = proc.ExitCode.ToString();
+                proc.Dispose();
                 }
             catch (Exception ex)
                 {
@@ -1074,8 +1097,10 @@ namespace VSAOrgCFieldToMach
                     };
                 proc.Start();
                 CoreVars.cmdReadOutput = proc.StandardOutput.ReadToEnd();
+                proc.WaitForExit();
                 CoreVars.cmdReadOutput = CoreVars.cmdReadOutput.TrimEnd();
                 CoreVars.cmdReadExit = proc.ExitCode.ToString();
+                proc.Dispose();
                 }
             catch (Exception ex)
                 {
@@ -1113,8 +1138,10 @@ namespace VSAOrgCFieldToMach
                     };
                 proc.Start();
                 CoreVars.cmdReadOutput = proc.StandardOutput.ReadToEnd();
+                proc.WaitForExit();
                 CoreVars.cmdReadOutput = CoreVars.cmdReadOutput.TrimEnd();
                 CoreVars.cmdReadExit = proc.ExitCode.ToString();
+                proc.Dispose();
                 }
             catch (Exception ex)
                 {
@@ -1257,7 +1284,7 @@ namespace VSAOrgCFieldToMach
                     if (process.ProcessName.Equals(instanceName))
                         {
                         process.CloseMainWindow();
-                        process.WaitForExit();
+                        process.WaitForExit(10000); // one that ignores the close request is left running
                         }
                     }
                 }
@@ -1604,7 +1631,14 @@ namespace VSAOrgCFieldToMach
             DirectoryInfo diSource = new DirectoryInfo(sourceDirectory);
             DirectoryInfo diTarget = new DirectoryInfo(targetDirectory);
 
-            CopyAllFiles(diSource, diTarget);
+            try
+                {
+                CopyAllFiles(diSource, diTarget);
+                }
+            catch (Exception ex)
+                {
+                LogCOM("error while copying folder: " + ex, "ERROR");
+                }
             }
 
         public static void CopyAllFiles(DirectoryInfo source, DirectoryInfo target)
@@ -1633,16 +1667,16 @@ namespace VSAOrgCFieldToMach
             {
             try
                 {
-                //create file if it does not exist (to avoid catch error)
-                if (!System.IO.File.Exists(srcPath))
+                //create file if it does not exist and nothing is at the destination (to avoid catch error)
+                if (!System.IO.File.Exists(srcPath) && !File.Exists(destPath))
                     {
                     using (File.Create(srcPath))
                         {
                         }
                     }
 
-                // delete if it exists - set stage for move action failing without delete
-                if (File.Exists(destPath))
+                // delete if it exists - set stage for move action failing without delete; a missing source keeps it
+                if (File.Exists(destPath) && File.Exists(srcPath))
                     {
                     File.Delete(destPath);
                     }
@@ -1759,6 +1793,7 @@ namespace VSAOrgCFieldToMach
                 catch (Exception ex)
                     {
                     LogCOM($"log assimilation error: {ex}", "ERROR");
+                    deleteLog = false; // keep the external log when it was not taken in
                     }
                 if (deleteLog)
                     {

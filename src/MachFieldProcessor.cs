@@ -51,6 +51,10 @@ namespace VSAOrgCFieldToMach
                 Uri targetUri = new Uri(String.Format((APIAuthentVars.vsaUrl1 + "/api/v1.0/assetmgmt/assets/" + agentGUID + "/customfields/" + fieldName + ""), string.Empty));
                 HttpResponseMessage response = client.PutAsync(targetUri, content).Result;
                 string responseData = response.Content.ReadAsStringAsync().Result;
+                if (!response.IsSuccessStatusCode)
+                {
+                    CoreLib.LogCOM("custom field update failed: " + (int)response.StatusCode + " " + responseData, "ERROR");
+                }
             }
         }
         public static string GetCustomFieldValue(string agentGUID, string fieldName)
@@ -62,13 +66,13 @@ namespace VSAOrgCFieldToMach
                 HttpResponseMessage response = client.GetAsync(new Uri(String.Format((APIAuthentVars.vsaUrl1 + "/api/v1.0/assetmgmt/assets/" + agentGUID + "/customfields"), string.Empty))).Result;
                 string responseData = response.Content.ReadAsStringAsync().Result;
                 APIMapping.GetCustomFieldRootObject JSON_RESULTS = JsonConvert.DeserializeObject<APIMapping.GetCustomFieldRootObject>(responseData);
-                if (JSON_RESULTS.Status.Contains("OK"))
+                if (JSON_RESULTS?.Status != null && JSON_RESULTS.Status.Contains("OK"))
                 {
                     foreach (var cfd in JSON_RESULTS.Result)
                     {
                         if (cfd.FieldName.Contains(fieldName))
                         {
-                            outstring = cfd.FieldValue;
+                            outstring = cfd.FieldValue ?? "";
                         }
                     }
                 }

@@ -32,13 +32,14 @@ namespace VSAOrgCFieldToMach
                         APIVars.cf_monitoringExcludeNAME);
                     // The exclusion field counts as set when it contains "1", "Yes" or "yes"
                     // anywhere, so "1", "Yes" and "10" all count while an empty string does not.
+                    // A failed lookup ("error") writes nothing.
                     if (cfValue.Contains("1") || cfValue.Contains("Yes") || cfValue.Contains("yes"))
                     {
                         CoreLib.LogCOM("manual monitoring exclusion set: " + cfValue, "INFO");
                         MachFieldProcessor.UpdateCustomFieldValue(APIVars.AgentGuid, APIVars.cf_monitoringNAME,
                             "Excluded");
                     }
-                    else
+                    else if (cfValue != "error")
                     {
                         CoreLib.LogCOM("no manual monitoring exclusion detected. setting...", "INFO");
                         MachFieldProcessor.UpdateCustomFieldValue(APIVars.AgentGuid, APIVars.cf_monitoringNAME, "Managed");

@@ -22,12 +22,14 @@ namespace VSAOrgCFieldToMach
     {
         /// <summary>
         /// Must run before the machine workers, because they only read the APIVars values and flags
-        /// set here. Each call clears the SET flags first, so only the org being read decides them.
+        /// set here. Each call clears the SET flags and the default schedules first, so only the org
+        /// being read decides them.
         /// </summary>
         public static void GetOrgCustomFieldValues(string orgId)
         {
             APIVars.org_groupsServersPatchScheduleSET = APIVars.org_groupsWSPatchScheduleSET = APIVars.org_antivirusSET = APIVars.org_monitoringSET = false;
             APIVars.org_3rdPartyInstallServerSET = APIVars.org_3rdPartyUpdateServerSET = APIVars.org_3rdPartyInstallWSSET = APIVars.org_3rdPartyUpdateWSSET = false;
+            APIVars.org_serversPatchScheduleVAL = APIVars.org_wsPatchScheduleVAL = "Excluded";
 
             //load up to check for custom fields that are missing from the array ...
 
@@ -276,8 +278,8 @@ namespace VSAOrgCFieldToMach
                 }
                 else
                 {
-                    // A reply whose status lacks "OK" leaves every APIVars value as it was before
-                    // the call, with the SET flags cleared.
+                    // A reply whose status lacks "OK" leaves the other APIVars values as they were
+                    // before the call, with the SET flags cleared and the default schedules "Excluded".
                     CoreLib.LogCOM("orgId API request status not OK", "ERROR");
                 }
             }
@@ -286,12 +288,15 @@ namespace VSAOrgCFieldToMach
         /// <summary>
         /// Returns true when fieldVAL has an accepted form for the field named by fieldName, and
         /// false when no branch accepts it. Each branch matches fieldName with Contains and tests
-        /// fieldVAL by substring. For schedule, antivirus and monitoring fields, fieldVAL must not
-        /// be null, because Contains is called on it directly; the third-party branches test for
-        /// null or empty first.
+        /// fieldVAL by substring. A null fieldVAL, a field with no value set, is never accepted.
         /// </summary>
         public static bool FieldValidator(string fieldName, string fieldVAL)
         {
+            if (fieldVAL == null)
+            {
+                return false;
+            }
+
             //server workstation validator
             if (fieldName.Contains(APIVars.org_serversPatchSchedNAME) ||
                 fieldName.Contains(APIVars.org_wsPatchSchedNAME))
@@ -405,7 +410,7 @@ namespace VSAOrgCFieldToMach
         /// <summary>
         /// Sends one custom field for the organisation as a PUT to the same org path used for
         /// reading. The log line is written before the request, so it appears whether or not the
-        /// update succeeds.
+        /// update succeeds; a refused update adds an ERROR line.
         /// </summary>
         public static void UpdateOrgFieldValue(string orgID, string fieldName, string fieldValue)
         {
@@ -443,10 +448,14 @@ namespace VSAOrgCFieldToMach
                 
                 var vsaUpdateUri = new Uri(string.Format(APIAuthentVars.vsaUrl1 + "/api/v1.0/system/orgs/" + orgID));
                 // .Result blocks until the PUT completes. An HTTP error status does not throw
-                // here; only transport failures do.
+                // here, only transport failures do; it is logged as an error.
                 var vsaResponse = httpClient.PutAsync(vsaUpdateUri, content).Result;
 
                 var vsaResponsePostJob = vsaResponse.Content.ReadAsStringAsync().Result;
+                if (!vsaResponse.IsSuccessStatusCode)
+                {
+                    CoreLib.LogCOM("org custom field update failed: " + (int)vsaResponse.StatusCode + " " + vsaResponsePostJob, "ERROR");
+                }
 
             }
 

@@ -83,8 +83,11 @@ namespace VSAOrgCFieldToMach
                  //this is the data-out span
                 CheckMode();
             }
-            catch (Exception)
+            catch (Exception E)
             {
+                CoreLib.LogCOM(E.Message, "ERROR");
+                ParamVars.paramGood = false;
+                ParamHelp();
             }
         }
 
@@ -154,7 +157,7 @@ namespace VSAOrgCFieldToMach
             CoreLib.LogCOM(str2, "RESULTX");
 
 
-            Environment.Exit(0);
+            Environment.Exit(ParamVars.paramGood ? 0 : 1);
         }
     }
 }

@@ -4,8 +4,9 @@
  * when one is set and names the machine's group, and otherwise the org default schedule; Mac and
  * Linux machines get fixed NA markers. GroupsValueParser reads the override list and applies the
  * schedule for an exactly matching group. In every path that writes a real schedule, a machine
- * whose exclusion field holds "1", "Yes" or "yes" gets "Excluded" instead, and all schedules and
- * flags come from APIVars as filled by GetOrgCustomFieldValues.
+ * whose exclusion field holds "1", "Yes" or "yes" gets "Excluded" instead, one whose exclusion
+ * field could not be read ("error") gets nothing, and all schedules and flags come from APIVars as
+ * filled by GetOrgCustomFieldValues.
  */
 using System;
 using System.Linq;
@@ -61,10 +62,10 @@ namespace VSAOrgCFieldToMach
             {
                 if (APIVars.org_groupsServersPatchScheduleSET)
                 {
-                    // This gate is a substring test on the whole override text, so group "Web" is
-                    // found in "Web, Sat 02:00|Db, None". The parser then needs an exact name
-                    // match, so a group found only inside a longer name writes nothing.
-                    if (APIVars.org_groupsServersPatchScheduleVAL.Contains(MachineGroup))
+                    // This gate passes only when a pair of the override text names the group
+                    // exactly, as the parser matches it, so group "Web" is found in "Web, Sat
+                    // 02:00|Db, None" and group "Db" gets the default from "DbFarm, None".
+                    if (APIVars.org_groupsServersPatchScheduleVAL.Split('|').Any(pair => pair.Split(',').First().Trim() == MachineGroup))
                     {
                         CoreLib.LogCOM("flagged in server machine group override", "FLAG");
                         GroupsValueParser(APIVars.org_groupsServersPatchScheduleVAL, MachineGroup, "server");
@@ -82,7 +83,7 @@ namespace VSAOrgCFieldToMach
                             MachFieldProcessor.UpdateCustomFieldValue(APIVars.AgentGuid, APIVars.cf_patchSchedNAME,
                                 "Excluded");
                         }
-                        else
+                        else if (cfValue != "error")
                         {
                             CoreLib.LogCOM("no manual monitoring exclusion detected. setting...", "INFO");
                             // The org default was already replaced by "Excluded" when it was
@@ -105,7 +106,7 @@ namespace VSAOrgCFieldToMach
                         MachFieldProcessor.UpdateCustomFieldValue(APIVars.AgentGuid, APIVars.cf_patchSchedNAME,
                             "Excluded");
                     }
-                    else
+                    else if (cfValue != "error")
                     {
                         CoreLib.LogCOM("no manual monitoring exclusion detected. setting...", "INFO");
                         MachFieldProcessor.UpdateCustomFieldValue(APIVars.AgentGuid, APIVars.cf_patchSchedNAME, APIVars.org_serversPatchScheduleVAL);
@@ -118,7 +119,7 @@ namespace VSAOrgCFieldToMach
                 // workstation default.
                 if (APIVars.org_groupsWSPatchScheduleSET)
                 { 
-                    if (APIVars.org_groupsWSPatchScheduleVAL.Contains(MachineGroup))
+                    if (APIVars.org_groupsWSPatchScheduleVAL.Split('|').Any(pair => pair.Split(',').First().Trim() == MachineGroup))
                     {
                         CoreLib.LogCOM("flagged in WS machine group override", "FLAG");
                         GroupsValueParser(APIVars.org_groupsWSPatchScheduleVAL, MachineGroup, "workstation");
@@ -134,7 +135,7 @@ namespace VSAOrgCFieldToMach
                             MachFieldProcessor.UpdateCustomFieldValue(APIVars.AgentGuid, APIVars.cf_patchSchedNAME,
                                 "Excluded");
                         }
-                        else
+                        else if (cfValue != "error")
                         {
                             CoreLib.LogCOM("no manual monitoring exclusion detected. setting...", "INFO");
                             MachFieldProcessor.UpdateCustomFieldValue(APIVars.AgentGuid, APIVars.cf_patchSchedNAME, APIVars.org_wsPatchScheduleVAL);
@@ -152,7 +153,7 @@ namespace VSAOrgCFieldToMach
                         MachFieldProcessor.UpdateCustomFieldValue(APIVars.AgentGuid, APIVars.cf_patchSchedNAME,
                             "Excluded");
                     }
-                    else
+                    else if (cfValue != "error")
                     {
                         CoreLib.LogCOM("no manual monitoring exclusion detected. setting...", "INFO");
                         MachFieldProcessor.UpdateCustomFieldValue(APIVars.AgentGuid, APIVars.cf_patchSchedNAME, APIVars.org_wsPatchScheduleVAL);
@@ -203,8 +204,8 @@ namespace VSAOrgCFieldToMach
                     {
                         osGroupSchedule = "Excluded";
                     }
-                    // This is an exact, case-sensitive comparison after trimming, unlike the
-                    // substring test that led here.
+                    // This is an exact, case-sensitive comparison after trimming, as in the test
+                    // that led here.
                     if (osGroupName == sysMachineGroup)
                     {
                         CoreLib.LogCOM("machine group matched. applying override schedule: " + osGroupSchedule, "MATCH");
@@ -217,7 +218,7 @@ namespace VSAOrgCFieldToMach
                             MachFieldProcessor.UpdateCustomFieldValue(APIVars.AgentGuid, APIVars.cf_patchSchedNAME,
                                 "Excluded");
                         }
-                        else
+                        else if (cfValue != "error")
                         {
                             CoreLib.LogCOM("no manual monitoring exclusion detected. setting...", "INFO");
                             MachFieldProcessor.UpdateCustomFieldValue(APIVars.AgentGuid, APIVars.cf_patchSchedNAME, osGroupSchedule);
@@ -249,7 +250,7 @@ namespace VSAOrgCFieldToMach
                         CoreLib.LogCOM("manual patching exclusion set: " + cfValue, "INFO");
                         MachFieldProcessor.UpdateCustomFieldValue(APIVars.AgentGuid, APIVars.cf_patchSchedNAME, "Excluded");
                     }
-                    else
+                    else if (cfValue != "error")
                     {
                         CoreLib.LogCOM("no manual monitoring exclusion detected. setting...", "INFO");
                         MachFieldProcessor.UpdateCustomFieldValue(APIVars.AgentGuid, APIVars.cf_patchSchedNAME, osGroupSchedule);

@@ -45,13 +45,19 @@ namespace VSAOrgCFieldToMach.Tests
             }
         }
 
-        // Hosts the VSA stand-in on a free loopback port and runs the program against it.
-        public static string Sync(VsaData data, string password, params string[] more)
+        public static string FreeUrl()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             var url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
+            return url;
+        }
+
+        // Hosts the VSA stand-in on a free loopback port and runs the program against it.
+        public static string Sync(VsaData data, string password, params string[] more)
+        {
+            var url = FreeUrl();
             var server = new Server(data);
             server.Start(url + "/");
             var dir = NewFolder();

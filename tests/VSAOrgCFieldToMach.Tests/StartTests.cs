@@ -1,5 +1,10 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
 using VsaServer;
 using Xunit;
 
@@ -55,6 +60,59 @@ namespace VSAOrgCFieldToMach.Tests
             Assert.Contains("halting process", output);
             Assert.Empty(data.Orgs[0].CustomFields);
             Assert.Empty(data.Agents[0].CustomFields);
+        }
+
+        // A server that signs in, counts 150 agents and lists none, but refuses with 401 and no
+        // body the calls that `refused` picks; the program runs against it.
+        static string RunRefusing(Func<string, bool> refused)
+        {
+            var url = ProgramRun.FreeUrl();
+            var listener = new HttpListener();
+            listener.Prefixes.Add(url + "/");
+            listener.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        var context = listener.GetContext();
+                        var call = context.Request.Url.PathAndQuery;
+                        var body = refused(call) ? "" : call.EndsWith("/auth")
+                            ? "{\"Result\":{\"Token\":\"t1\"},\"Status\":\"OK\"}" : "{\"TotalRecords\":\"150\",\"Result\":[],\"Status\":\"OK\"}";
+                        context.Response.StatusCode = refused(call) ? 401 : 200;
+                        var bytes = Encoding.UTF8.GetBytes(body);
+                        context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+                        context.Response.Close();
+                    }
+                }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+            var dir = ProgramRun.NewFolder();
+            try
+            {
+                return ProgramRun.Run(dir, "-url", url, "-user", "admin", "-password", "pw");
+            }
+            finally
+            {
+                listener.Close();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void RefusedSignInCountOrPages_EndTheRunCleanly()
+        {
+            var output = RunRefusing(call => true);
+            Assert.Contains("StatusCode : 401 Unauthorized", output);
+            Assert.Contains("halting process", output);
+
+            output = RunRefusing(call => call.EndsWith("/agents"));
+            Assert.Contains("parsing of result count to integer failed. aborting process", output);
+
+            output = RunRefusing(call => call.Contains("$skip"));
+            Assert.Equal(2, Regex.Matches(output, "no results detected").Count);
+            Assert.Contains("end of API pagination loop", output);
         }
     }
 }

@@ -21,13 +21,15 @@ namespace VSAOrgCFieldToMach.Tests
                 "Antivirus", "Managed", "Monitoring", "Managed",
                 "3rd Party Install Server", "srv-a", "3rd Party Update Server", "srv-b",
                 "3rd Party Install WS", "ws-a", "3rd Party Update WS", "ws-b"));
-            Data.Orgs.Add(Org("102", "Beta", "Workstations - Patch Schedule", "Thur 01:00"));
+            Data.Orgs.Add(Org("102", "Beta", "Workstations - Patch Schedule", "Thur 01:00", "Antivirus", null));
             Data.Orgs.Add(Org("103", "Gamma", "Antivirus", "Excluded", "Monitoring", "None"));
             Add("acme-dc", "Server 2016", "101", "acme.servers");
             Add("acme-web", "Server 2019", "101", "acme.web");
             Add("acme-lab", "Server 2012", "101", "acme.lab");
             Add("acme-sales", "10", "101", "acme.sales");
-            Add("acme-pc", "10", "101", "acme.ws");
+            Add("acme-pc", "10", "101", "acme.ws", "xPVAL Exclude from Antivirus", null);
+            Add("acme-root-srv", "Server 2016", "101", "acme");
+            Add("acme-root-pc", "10", "101", "acme");
             Add("acme-excl", "10", "101", "acme.ws", "xPVAL Exclude from Patching", "Yes",
                 "xPVAL Exclude from Antivirus", "1", "xPVAL Exclude from Monitoring", "yes");
             Add("acme-nopatch", "Server 2016", "101", "acme.no-patching");
@@ -38,6 +40,7 @@ namespace VSAOrgCFieldToMach.Tests
             for (var i = 0; i < 95; i++)
                 Add("acme-fill" + i, "10", "101", "acme.fill");
             Add("beta-pc", "10", "102", "beta.ws");
+            Add("old-pc", "10", "199", "archive");
             Add("gamma-pc", "10", "103", "gamma.ws");
             Output = ProgramRun.Sync(Data, Data.Password, "-monfilter", "unmonitored");
         }
@@ -97,6 +100,8 @@ namespace VSAOrgCFieldToMach.Tests
             Assert.Equal("Fri 22:00", Value("acme-web", "xPVAL Patch Schedule"));
             Assert.Equal("Excluded", Value("acme-lab", "xPVAL Patch Schedule"));
             Assert.Equal("Wed 20:00", Value("acme-sales", "xPVAL Patch Schedule"));
+            Assert.Equal("Sat 02:00", Value("acme-root-srv", "xPVAL Patch Schedule"));
+            Assert.Equal("Sun 03:00", Value("acme-root-pc", "xPVAL Patch Schedule"));
             Assert.Equal("Excluded", Value("acme-excl", "xPVAL Patch Schedule"));
             Assert.Equal("Excluded", Value("acme-nopatch", "xPVAL Patch Schedule"));
             Assert.Equal("NA-Mac", Value("acme-mac", "xPVAL Patch Schedule"));
@@ -126,6 +131,7 @@ namespace VSAOrgCFieldToMach.Tests
         {
             Assert.Equal(new[] { "xPVAL Patch Schedule" }, run.Agent("beta-pc").CustomFields.Select(f => f.FieldName));
             Assert.Equal("Thur 01:00", Value("beta-pc", "xPVAL Patch Schedule"));
+            Assert.Equal(new[] { "Excluded" }, run.Agent("old-pc").CustomFields.Select(f => f.FieldValue));
         }
 
         [Fact]
