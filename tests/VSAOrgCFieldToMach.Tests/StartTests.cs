@@ -78,9 +78,10 @@ namespace VSAOrgCFieldToMach.Tests
                     {
                         var context = listener.GetContext();
                         var call = context.Request.Url.PathAndQuery;
-                        var body = refused(call) ? "" : call.EndsWith("/auth")
+                        var refuse = refused(call);
+                        var body = refuse ? "" : call.EndsWith("/auth")
                             ? "{\"Result\":{\"Token\":\"t1\"},\"Status\":\"OK\"}" : "{\"TotalRecords\":\"150\",\"Result\":[],\"Status\":\"OK\"}";
-                        context.Response.StatusCode = refused(call) ? 401 : 200;
+                        context.Response.StatusCode = refuse ? 401 : 200;
                         var bytes = Encoding.UTF8.GetBytes(body);
                         context.Response.OutputStream.Write(bytes, 0, bytes.Length);
                         context.Response.Close();
