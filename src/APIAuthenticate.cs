@@ -133,7 +133,7 @@ namespace VSAOrgCFieldToMach
                 CoreLib.LogCOM("VSA API Authentication ...", "VSA-API");
 
                 client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic", authenticationStr);
-                var response = client.GetAsync(new Uri(string.Format(vsaUrl + "/api/v1.0/auth"))).Result;
+                var response = client.GetAsync(new Uri(vsaUrl + "/api/v1.0/auth")).Result;
 
                 //get the response back from the trip
                 rawResultReadOut = response.StatusCode.ToString();

@@ -54,7 +54,7 @@ namespace VSAOrgCFieldToMach
 
                 while (LoopNum <= APIVars.numTotalPagesNeeded)
                 {
-                    var response = client.GetAsync(new Uri(string.Format(string.Format("{0}/api/v1.0/assetmgmt/agents?$skip={1}&$top=100&$orderby=MachineGroup", APIAuthentVars.vsaUrl1, APIVars.skipNum), ""))).Result;
+                    var response = client.GetAsync(new Uri(string.Format("{0}/api/v1.0/assetmgmt/agents?$skip={1}&$top={2}&$orderby=MachineGroup", APIAuthentVars.vsaUrl1, APIVars.skipNum, APIVars.agentPageCapacity))).Result;
                     var responseContent = response.Content.ReadAsStringAsync().Result;
 
                     //take the response - deserialize it and prepare to capture the result
@@ -64,19 +64,19 @@ namespace VSAOrgCFieldToMach
                     if (rootObject?.Result != null && rootObject.TotalRecords != "0")
                     {
                         //pass the results onto the entries!!!!
-                        foreach (var rootObjectLoopEnter in rootObject.Result)
+                        foreach (var agent in rootObject.Result)
                         {
                             try
                             {
                                 //the loop entry names
-                                APIVars.DisplayName = rootObjectLoopEnter.AgentName;
-                                APIVars.AgentGuid = rootObjectLoopEnter.AgentId;
-                                APIVars.MachineGroup = rootObjectLoopEnter.MachineGroup;
-                                APIVars.MachineGroupId = rootObjectLoopEnter.MachineGroupId;
-                                APIVars.OrgId = rootObjectLoopEnter.OrgId;
-                                APIVars.FirstCheckIn = rootObjectLoopEnter.FirstCheckIn;
-                                APIVars.OSType = rootObjectLoopEnter.OSType;
-                                APIVars.OSInfo = rootObjectLoopEnter.OSInfo;
+                                APIVars.DisplayName = agent.AgentName;
+                                APIVars.AgentGuid = agent.AgentId;
+                                APIVars.MachineGroup = agent.MachineGroup;
+                                APIVars.MachineGroupId = agent.MachineGroupId;
+                                APIVars.OrgId = agent.OrgId;
+                                APIVars.FirstCheckIn = agent.FirstCheckIn;
+                                APIVars.OSType = agent.OSType;
+                                APIVars.OSInfo = agent.OSInfo;
 
                                 CoreLib.LogCOM("--" + APIVars.DisplayName + "--", "SYSTEM");
 
@@ -100,14 +100,14 @@ namespace VSAOrgCFieldToMach
                                     ThirdPartyProcessor.ThirdWorker();
                                 }
                                 //increment the result and then....
-                                APIVars.ResultNumber = APIVars.ResultNumber = APIVars.ResultNumber + 1;
+                                APIVars.ResultNumber = APIVars.ResultNumber + 1;
 
                                 //internal pace-maker!
                                 CoreLib.CycleHOLD(CoreVars.waitTIME);
                             }
-                            catch(Exception asdf)
+                            catch(Exception ex)
                             {
-                                CoreLib.LogCOM("agnent API result failure:" + asdf.ToString(), "ERROR");
+                                CoreLib.LogCOM("agnent API result failure:" + ex, "ERROR");
                             }
                         }// end of organizational API loop
                     }//end of detection of results
@@ -117,8 +117,8 @@ namespace VSAOrgCFieldToMach
                     }
 
                     //increment the loop and skip NUM
-                    LoopNum = LoopNum = LoopNum + 1;
-                    APIVars.skipNum = APIVars.skipNum += 100;
+                    LoopNum = LoopNum + 1;
+                    APIVars.skipNum += APIVars.agentPageCapacity;
                 }//end of overall multipage loop
                 CoreLib.LogCOM("end of API pagination loop", "INFO");
             }// end of client handler - dispose
@@ -134,7 +134,7 @@ namespace VSAOrgCFieldToMach
             {
                 client.DefaultRequestHeaders.TryAddWithoutValidation("Authorization", APIAuthentVars.vsaTokenAuth1);
 
-                var response = client.GetAsync(new Uri(string.Format(APIAuthentVars.vsaUrl1 + "/api/v1.0/assetmgmt/agents", ""))).Result;
+                var response = client.GetAsync(new Uri(APIAuthentVars.vsaUrl1 + "/api/v1.0/assetmgmt/agents")).Result;
                 var responseContent = response.Content.ReadAsStringAsync().Result;
 
                 //take the response - deserialize it and prepare to capture the result
@@ -153,7 +153,7 @@ namespace VSAOrgCFieldToMach
                     CoreLib.ExitAPP();
                 }
 
-                if (APIVars.agentCountInt > 100)
+                if (APIVars.agentCountInt > APIVars.agentPageCapacity)
                 {
                     CoreLib.LogCOM("more than 100 results. requires pagination factor", "INFO");
 
