@@ -19,7 +19,7 @@ namespace VSAOrgCFieldToMach
         public static bool org_serversPatchScheduleSET = false;
         public static string org_serversPatchScheduleVAL;
         public static string org_wsPatchSchedNAME = "Workstations - Patch Schedule";
-        public static bool org_wsPatchScheduleVALSET = false;
+        public static bool org_wsPatchScheduleSET = false;
         public static string org_wsPatchScheduleVAL;
 
         public static string org_groupsServersPatchSchedNAME = "Groups - Servers Patch Schedule";

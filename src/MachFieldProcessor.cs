@@ -40,15 +40,15 @@ namespace VSAOrgCFieldToMach
                     key = "FieldValue",
                     value = fieldValue
                 };
-                var listoCfVals = new List<APIMapping.CustomFieldContent> { };
-                listoCfVals.Add(cfVal);
-                string inputJson = JsonConvert.SerializeObject(listoCfVals, Formatting.Indented);
-                var content = new StringContent(inputJson.ToString(), Encoding.UTF8, "application/json");
+                var cfVals = new List<APIMapping.CustomFieldContent> { };
+                cfVals.Add(cfVal);
+                string inputJson = JsonConvert.SerializeObject(cfVals, Formatting.Indented);
+                var content = new StringContent(inputJson, Encoding.UTF8, "application/json");
                 content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
                 client.DefaultRequestHeaders.TryAddWithoutValidation("Authorization", APIAuthentVars.vsaTokenAuth1);
                 //updates a custom field for a given machine
 
-                Uri targetUri = new Uri(String.Format((APIAuthentVars.vsaUrl1 + "/api/v1.0/assetmgmt/assets/" + agentGUID + "/customfields/" + fieldName + ""), string.Empty));
+                Uri targetUri = new Uri(APIAuthentVars.vsaUrl1 + "/api/v1.0/assetmgmt/assets/" + agentGUID + "/customfields/" + fieldName);
                 HttpResponseMessage response = client.PutAsync(targetUri, content).Result;
                 string responseData = response.Content.ReadAsStringAsync().Result;
                 if (!response.IsSuccessStatusCode)
@@ -63,7 +63,7 @@ namespace VSAOrgCFieldToMach
             using (HttpClient client = new HttpClient())
             {
                 client.DefaultRequestHeaders.TryAddWithoutValidation("Authorization", APIAuthentVars.vsaTokenAuth1);
-                HttpResponseMessage response = client.GetAsync(new Uri(String.Format((APIAuthentVars.vsaUrl1 + "/api/v1.0/assetmgmt/assets/" + agentGUID + "/customfields"), string.Empty))).Result;
+                HttpResponseMessage response = client.GetAsync(new Uri(APIAuthentVars.vsaUrl1 + "/api/v1.0/assetmgmt/assets/" + agentGUID + "/customfields")).Result;
                 string responseData = response.Content.ReadAsStringAsync().Result;
                 APIMapping.GetCustomFieldRootObject JSON_RESULTS = JsonConvert.DeserializeObject<APIMapping.GetCustomFieldRootObject>(responseData);
                 if (JSON_RESULTS?.Status != null && JSON_RESULTS.Status.Contains("OK"))

@@ -52,7 +52,7 @@ namespace VSAOrgCFieldToMach
                 // .Result blocks until the request finishes, so the method is synchronous, and a
                 // transport failure surfaces here as an AggregateException.
                 var vsaResponse = httpClient
-                    .GetAsync(new Uri(string.Format(APIAuthentVars.vsaUrl1 + "/api/v1.0/system/orgs/" + orgId))).Result;
+                    .GetAsync(new Uri(APIAuthentVars.vsaUrl1 + "/api/v1.0/system/orgs/" + orgId)).Result;
 
                 var apiResponse = vsaResponse.Content.ReadAsStringAsync().Result;
 
@@ -123,7 +123,7 @@ namespace VSAOrgCFieldToMach
                             {
                                 APIVars.org_groupsWSPatchScheduleVAL = item.FieldValue;
 
-                                if (FieldValidator(APIVars.org_groupsServersPatchSchedNAME, APIVars.org_groupsWSPatchScheduleVAL)) //check for validity..
+                                if (FieldValidator(APIVars.org_groupsWSPatchSchedNAME, APIVars.org_groupsWSPatchScheduleVAL)) //check for validity..
                                 {
                                     APIVars.org_groupsWSPatchScheduleSET = true;
                                 }
@@ -439,14 +439,14 @@ namespace VSAOrgCFieldToMach
                 // as UTF-8.
                 var json = Newtonsoft.Json.JsonConvert.SerializeObject(valJson);
 
-                var content = new StringContent(json.ToString(), System.Text.Encoding.UTF8, "application/json");
+                var content = new StringContent(json, System.Text.Encoding.UTF8, "application/json");
                 // Replacing the header drops the charset parameter that StringContent added,
                 // leaving plain application/json.
                 content.Headers.ContentType = new MediaTypeHeaderValue("application/json");
 
                 httpClient.DefaultRequestHeaders.TryAddWithoutValidation("Authorization", APIAuthentVars.vsaTokenAuth1);
                 
-                var vsaUpdateUri = new Uri(string.Format(APIAuthentVars.vsaUrl1 + "/api/v1.0/system/orgs/" + orgID));
+                var vsaUpdateUri = new Uri(APIAuthentVars.vsaUrl1 + "/api/v1.0/system/orgs/" + orgID);
                 // .Result blocks until the PUT completes. An HTTP error status does not throw
                 // here, only transport failures do; it is logged as an error.
                 var vsaResponse = httpClient.PutAsync(vsaUpdateUri, content).Result;

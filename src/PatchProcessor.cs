@@ -204,7 +204,7 @@ namespace VSAOrgCFieldToMach
                     {
                         osGroupSchedule = "Excluded";
                     }
-                    // This is an exact, case-sensitive comparison after trimming, as in the test
+                    // This is an exact, case-sensitive comparison after trimming, as in the gate
                     // that led here.
                     if (osGroupName == sysMachineGroup)
                     {
