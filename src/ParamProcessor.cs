@@ -40,12 +40,6 @@ namespace VSAOrgCFieldToMach
 
                 CMDParser.Parse(args);
 
-                string tempMerged = "";
-                foreach (string rec in args)
-                {
-                    tempMerged = tempMerged + rec;
-                }
-
                 if (CMDParser.Arguments.ContainsKey("help") == true)
                 {
                     ParamHelp();
@@ -138,23 +132,22 @@ namespace VSAOrgCFieldToMach
             CoreLib.LogCOM("no parameters available for the script. Please use:", "RESULTX");
             CoreLib.LogCOM(" ", "RESULTX");
             //sample full launch
-            string str2 = "";
-            str2 = AppDomain.CurrentDomain.FriendlyName + ".exe ";
+            string helpText = AppDomain.CurrentDomain.FriendlyName + ".exe ";
 
             foreach (var entries in ParamVars.paramBuilder.LiveData)
             {
-                str2 = str2 + "-" + entries.pramName + " [] ";
+                helpText = helpText + "-" + entries.pramName + " [] ";
             }
             
-            CoreLib.LogCOM(str2, "RESULTX");
+            CoreLib.LogCOM(helpText, "RESULTX");
 
-            str2 = "";
+            helpText = "";
             foreach (var entries in ParamVars.paramBuilder.LiveData)
             {
-                str2 = str2 + entries.pramName + " : " + entries.pramWarning + " \n";
+                helpText = helpText + entries.pramName + " : " + entries.pramWarning + " \n";
             }
 
-            CoreLib.LogCOM(str2, "RESULTX");
+            CoreLib.LogCOM(helpText, "RESULTX");
 
 
             Environment.Exit(ParamVars.paramGood ? 0 : 1);
