@@ -57,8 +57,8 @@ namespace VSAOrgCFieldToMach
             CoreVars.appBitness = FindAppBitness();
 
             // log init
-            string initInfo = string.Format(CoreVars.appTitle + " " + CoreVars.appVersion + " system: " + CoreVars.sysName);
-            string initInfo2 = string.Format("user: " + userName + " osBit: " + CoreVars.osBitness + " appBit: " + CoreVars.appBitness);
+            string initInfo = CoreVars.appTitle + " " + CoreVars.appVersion + " system: " + CoreVars.sysName;
+            string initInfo2 = "user: " + userName + " osBit: " + CoreVars.osBitness + " appBit: " + CoreVars.appBitness;
             LogCOM("-----------------------------------------------", "INIT    ");
             LogCOM(initInfo, "INIT    ");
             LogCOM(initInfo2, "INIT    ");
@@ -138,14 +138,14 @@ namespace VSAOrgCFieldToMach
             CoreVars.osCaption = osCaption;
             string xpVer = CoreVars.cmdReadOutput.Split('[').Last();
             string xpclean = xpVer.Split(' ').Last();
-            string xpclean2 = xpclean.Split(']').First();
+            string xpBuild = xpclean.Split(']').First();
 
-            if (xpclean2 != null)
+            if (xpBuild != null)
                 {
                 // if there are numbers in build use them.
-                if (xpclean2.Any(char.IsDigit))
+                if (xpBuild.Any(char.IsDigit))
                     {
-                    CoreVars.osBuild = xpclean2;
+                    CoreVars.osBuild = xpBuild;
                     }
                 }
             else
@@ -373,11 +373,11 @@ namespace VSAOrgCFieldToMach
             // convert incept UTC date to human readable date
 
             LogCOM("utcTime: " + utcTime, "RESULT");
-            string parsedOSDate1 = utcTime.Substring(0, 4);
-            string parsedOSDate2 = utcTime.Substring(4, 2);
-            string parsedOSDate3 = utcTime.Substring(6, 2);
-            string parsedOSDate4 = parsedOSDate1 + "-" + parsedOSDate2 + "-" + parsedOSDate3;
-            LogCOM("parsed date from UTC: " + parsedOSDate4, "RESULT");
+            string parsedOSYear = utcTime.Substring(0, 4);
+            string parsedOSMonth = utcTime.Substring(4, 2);
+            string parsedOSDay = utcTime.Substring(6, 2);
+            string parsedOSDate = parsedOSYear + "-" + parsedOSMonth + "-" + parsedOSDay;
+            LogCOM("parsed date from UTC: " + parsedOSDate, "RESULT");
             }
 
         public static void ColorRESET()
@@ -772,15 +772,15 @@ namespace VSAOrgCFieldToMach
                 }
 
             //Delete files if they exist
-            FileInfo[] DLLs = baseDir.GetFiles();
+            FileInfo[] files = baseDir.GetFiles();
 
-            foreach (FileInfo currentFile in DLLs)
+            foreach (FileInfo currentFile in files)
                 {
                 //File Name List
                 CoreVars.fileName = currentFile.ToString();
 
                 // Get Full Path with file
-                CoreVars.filePath = currentFile.FullName.ToString();
+                CoreVars.filePath = currentFile.FullName;
 
                 // if exe stop task
                 if (CoreVars.fileName.Contains(".exe"))
@@ -888,7 +888,7 @@ namespace VSAOrgCFieldToMach
             // Use ProcessStartInfo class
             if (logCmd == true)
                 {
-                LogCOM(exePath.ToString(), "CMD");
+                LogCOM(exePath, "CMD");
                 }
 
             try
@@ -1451,9 +1451,9 @@ namespace VSAOrgCFieldToMach
                     LogCOM(ex.Message, "ERROR");
                     continue;
                     }
-                catch (System.IO.DirectoryNotFoundException exc)
+                catch (System.IO.DirectoryNotFoundException ex)
                     {
-                    LogCOM(exc.Message, "ERROR");
+                    LogCOM(ex.Message, "ERROR");
                     continue;
                     }
 
@@ -1463,14 +1463,14 @@ namespace VSAOrgCFieldToMach
                     {
                     files = Directory.GetFiles(dir);
                     }
-                catch (UnauthorizedAccessException exca)
+                catch (UnauthorizedAccessException ex)
                     {
-                    LogCOM(exca.Message, "ERROR");
+                    LogCOM(ex.Message, "ERROR");
                     continue;
                     }
-                catch (System.IO.DirectoryNotFoundException excap)
+                catch (System.IO.DirectoryNotFoundException ex)
                     {
-                    LogCOM(excap.Message, "ERROR");
+                    LogCOM(ex.Message, "ERROR");
                     continue;
                     }
 
@@ -1785,9 +1785,9 @@ namespace VSAOrgCFieldToMach
                 try
                     {
                     CoreVars.assimalatedText = File.ReadAllText(logPath);
-                    StreamWriter logText2 = new StreamWriter(CoreVars.logFile, true);
-                    logText2.WriteLine(CoreVars.assimalatedText);
-                    logText2.Close();
+                    StreamWriter logText = new StreamWriter(CoreVars.logFile, true);
+                    logText.WriteLine(CoreVars.assimalatedText);
+                    logText.Close();
                     Console.WriteLine(CoreVars.assimalatedText);
                     }
                 catch (Exception ex)
@@ -1894,8 +1894,8 @@ namespace VSAOrgCFieldToMach
             // archives log to \logs & clears logPATH for next run.
             VerifyDir(CoreVars.ArchiveDir);
             string timeStampValue = DateTime.Now.ToString("yyyy-MM-dd-HH-m-ss"); // no clock required due to archiving single run logs
-            string NEWlogArchive2 = CoreVars.ArchiveDirCMD + "\\" + timeStampValue + "-log.txt";
-            LogCOM("Dest Path: " + NEWlogArchive2, "INFO");
+            string newLogArchive = CoreVars.ArchiveDirCMD + "\\" + timeStampValue + "-log.txt";
+            LogCOM("Dest Path: " + newLogArchive, "INFO");
 
             // Move logFileCMD file to log archive to keep thing way clean
             try
@@ -1905,11 +1905,11 @@ namespace VSAOrgCFieldToMach
                     using (File.Create(CoreVars.logFileCMD)) { }
                     }
 
-                if (System.IO.File.Exists(NEWlogArchive2)) System.IO.File.Delete(NEWlogArchive2);
+                if (System.IO.File.Exists(newLogArchive)) System.IO.File.Delete(newLogArchive);
 
                 // no logging available here into logCMD
-                File.Move(CoreVars.logFileCMD, NEWlogArchive2);
-                LogCOM("MOVED " + CoreVars.logFileCMD + " to " + NEWlogArchive2, "ARCHIVE");
+                File.Move(CoreVars.logFileCMD, newLogArchive);
+                LogCOM("MOVED " + CoreVars.logFileCMD + " to " + newLogArchive, "ARCHIVE");
                 }
             catch (Exception ex)
                 {
@@ -1934,8 +1934,8 @@ namespace VSAOrgCFieldToMach
             string timeStampValue = DateTime.Now.ToString("yyyy-MM-dd-HH-m-ss");
 
             // create dest folder comstring
-            string NEWlogArchive2 = CoreVars.ArchiveDirCMD + "\\" + timeStampValue + "-log.txt";
-            LogCOM("Dest Path: " + NEWlogArchive2, "INFO");
+            string newLogArchive = CoreVars.ArchiveDirCMD + "\\" + timeStampValue + "-log.txt";
+            LogCOM("Dest Path: " + newLogArchive, "INFO");
 
             if (totalDays > logAge)
                 {
@@ -1949,9 +1949,9 @@ namespace VSAOrgCFieldToMach
                         using (File.Create(CoreVars.logFileCMD)) { }
                         }
 
-                    if (System.IO.File.Exists(NEWlogArchive2)) System.IO.File.Delete(NEWlogArchive2);
-                    File.Move(CoreVars.logFileCMD, NEWlogArchive2);
-                    LogCOM("MOVED " + CoreVars.logFileCMD + " to " + NEWlogArchive2, "ARCHIVE");
+                    if (System.IO.File.Exists(newLogArchive)) System.IO.File.Delete(newLogArchive);
+                    File.Move(CoreVars.logFileCMD, newLogArchive);
+                    LogCOM("MOVED " + CoreVars.logFileCMD + " to " + newLogArchive, "ARCHIVE");
                     }
                 catch (Exception ex)
                     {
@@ -1984,9 +1984,9 @@ namespace VSAOrgCFieldToMach
                 {
                 try
                     {
-                    StreamWriter text12 = new StreamWriter(CoreVars.logFile, true);
-                    text12.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
-                    text12.Close();
+                    StreamWriter logText = new StreamWriter(CoreVars.logFile, true);
+                    logText.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
+                    logText.Close();
                     }
                 catch (Exception ex)
                     {
@@ -2006,9 +2006,9 @@ namespace VSAOrgCFieldToMach
 
                 try
                     {
-                    StreamWriter text9 = new StreamWriter(CoreVars.logFile, true);
-                    text9.WriteLine(" ");
-                    text9.Close();
+                    StreamWriter logText = new StreamWriter(CoreVars.logFile, true);
+                    logText.WriteLine(" ");
+                    logText.Close();
                     }
                 catch (Exception ex)
                     {
@@ -2042,9 +2042,9 @@ namespace VSAOrgCFieldToMach
 
                 try
                     {
-                    StreamWriter text8 = new StreamWriter(CoreVars.logFile, true);
-                    text8.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
-                    text8.Close();
+                    StreamWriter logText = new StreamWriter(CoreVars.logFile, true);
+                    logText.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
+                    logText.Close();
                     }
                 catch (Exception ex)
                     {
@@ -2078,9 +2078,9 @@ namespace VSAOrgCFieldToMach
 
                 try
                     {
-                    StreamWriter text7 = new StreamWriter(CoreVars.logFile, true);
-                    text7.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
-                    text7.Close();
+                    StreamWriter logText = new StreamWriter(CoreVars.logFile, true);
+                    logText.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
+                    logText.Close();
                     }
                 catch (Exception ex)
                     {
@@ -2102,9 +2102,9 @@ namespace VSAOrgCFieldToMach
 
                 try
                     {
-                    StreamWriter text6 = new StreamWriter(CoreVars.logFile, true);
-                    text6.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
-                    text6.Close();
+                    StreamWriter logText = new StreamWriter(CoreVars.logFile, true);
+                    logText.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
+                    logText.Close();
                     }
                 catch (Exception ex)
                     {
@@ -2126,9 +2126,9 @@ namespace VSAOrgCFieldToMach
 
                 try
                     {
-                    StreamWriter text5 = new StreamWriter(CoreVars.logFile, true);
-                    text5.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
-                    text5.Close();
+                    StreamWriter logText = new StreamWriter(CoreVars.logFile, true);
+                    logText.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
+                    logText.Close();
                     }
                 catch (Exception ex)
                     {
@@ -2150,9 +2150,9 @@ namespace VSAOrgCFieldToMach
 
                 try
                     {
-                    StreamWriter text4 = new StreamWriter(CoreVars.logFile, true);
-                    text4.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
-                    text4.Close();
+                    StreamWriter logText = new StreamWriter(CoreVars.logFile, true);
+                    logText.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
+                    logText.Close();
                     }
                 catch (Exception ex)
                     {
@@ -2174,9 +2174,9 @@ namespace VSAOrgCFieldToMach
 
                 try
                     {
-                    StreamWriter text3 = new StreamWriter(CoreVars.logFile, true);
-                    text3.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
-                    text3.Close();
+                    StreamWriter logText = new StreamWriter(CoreVars.logFile, true);
+                    logText.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
+                    logText.Close();
                     }
                 catch (Exception ex)
                     {
@@ -2198,9 +2198,9 @@ namespace VSAOrgCFieldToMach
 
                 try
                     {
-                    StreamWriter text10 = new StreamWriter(CoreVars.logFile, true);
-                    text10.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
-                    text10.Close();
+                    StreamWriter logText = new StreamWriter(CoreVars.logFile, true);
+                    logText.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
+                    logText.Close();
                     }
                 catch (Exception ex)
                     {
@@ -2222,9 +2222,9 @@ namespace VSAOrgCFieldToMach
 
                 try
                     {
-                    StreamWriter text21 = new StreamWriter(CoreVars.logFile, true);
-                    text21.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
-                    text21.Close();
+                    StreamWriter logText = new StreamWriter(CoreVars.logFile, true);
+                    logText.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
+                    logText.Close();
                     }
                 catch (Exception ex)
                     {
@@ -2246,9 +2246,9 @@ namespace VSAOrgCFieldToMach
 
                 try
                     {
-                    StreamWriter text11 = new StreamWriter(CoreVars.logFile, true);
-                    text11.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
-                    text11.Close();
+                    StreamWriter logText = new StreamWriter(CoreVars.logFile, true);
+                    logText.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
+                    logText.Close();
                     }
                 catch (Exception ex)
                     {
@@ -2271,9 +2271,9 @@ namespace VSAOrgCFieldToMach
 
                 try
                     {
-                    StreamWriter text31 = new StreamWriter(CoreVars.logFile, true);
-                    text31.WriteLine(text);
-                    text31.Close();
+                    StreamWriter logText = new StreamWriter(CoreVars.logFile, true);
+                    logText.WriteLine(text);
+                    logText.Close();
                     }
                 catch (Exception ex)
                     {
@@ -2288,9 +2288,9 @@ namespace VSAOrgCFieldToMach
 
                 try
                     {
-                    StreamWriter text2 = new StreamWriter(CoreVars.logFile, true);
-                    text2.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
-                    text2.Close();
+                    StreamWriter logText = new StreamWriter(CoreVars.logFile, true);
+                    logText.WriteLine(DateTime.Now.ToString("yyyy-MM-dd HH:mm") + "  " + type.PadRight(8) + " " + text);
+                    logText.Close();
                     }
                 catch (Exception ex)
                     {
